@@ -4,7 +4,7 @@ using SALEMERCHANT.ReportForm;
 
 namespace SALEMERCHANT
 {
-    static class Program
+    public static class Program
     {
         /// <summary>
         /// Opens the window named by the first argument; the rest go to that form's data method.

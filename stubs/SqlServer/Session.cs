@@ -12,7 +12,7 @@ public class Session
 {
     private readonly TcpClient client;
     private readonly string dataFolder;
-    private SqliteConnection db;
+    private string database;
 
     public Session(TcpClient client, string dataFolder)
     {
@@ -66,10 +66,6 @@ public class Session
             catch (IOException)
             {
             }
-            finally
-            {
-                db?.Dispose();
-            }
         }
     }
 
@@ -82,7 +78,15 @@ public class Session
             Tds.Done(w, 0xFD, Tds.DoneError, 0, 0);
             return;
         }
-        db = new SqliteConnection(ConnectionString(dataFolder, database, SqliteOpenMode.ReadWrite));
+        this.database = database;
+        Tds.LoginAck(w, database);
+    }
+
+    // Each statement opens the database anew, so that a database dropped and created again is
+    // the new one.
+    private SqliteConnection Open()
+    {
+        var db = new SqliteConnection(ConnectionString(dataFolder, database, SqliteOpenMode.ReadWrite));
         db.Open();
         // What SQLite lacks of the T-SQL that the reports' ORDER BY uses.
         db.CreateFunction("tsql_left", (string s, long n) => n < 0 ? throw new SqliteException("Invalid length parameter passed to the LEFT or SUBSTRING function.", 1) : s?.Substring(0, (int)Math.Min(n, s.Length)));
@@ -91,7 +95,7 @@ public class Session
         db.CreateFunction("tsql_int", (object v) => v == null || v is DBNull ? (long?)null
             : long.TryParse(Convert.ToString(v, CultureInfo.InvariantCulture).Trim(), out long n) && n is >= int.MinValue and <= int.MaxValue ? n
             : throw new SqliteException($"Conversion failed when converting the nvarchar value '{v}' to data type int.", 1));
-        Tds.LoginAck(w, database);
+        return db;
     }
 
     // sp_executesql (ProcID 10): the statement, the parameters' declaration, then their values.
@@ -165,6 +169,7 @@ public class Session
             }
             return -1;
         }
+        using SqliteConnection db = Open();
         using SqliteCommand cmd = db.CreateCommand();
         Match procedure = Regex.Match(sql, @"^\s*CREATE\s+PROC(EDURE)?\s+(\[dbo\]\.)?\[?(\w+)\]?", RegexOptions.IgnoreCase);
         if (procedure.Success)
