@@ -4,9 +4,11 @@
 set -e
 root="$(cd "$(dirname "$0")" && pwd)"
 cd "$root"
-if ! command -v mono > /dev/null || ! command -v xvfb-run > /dev/null || ! command -v krb5kdc > /dev/null || ! command -v kinit > /dev/null; then
+if ! command -v mono > /dev/null || ! command -v xvfb-run > /dev/null || ! command -v krb5kdc > /dev/null || ! command -v kinit > /dev/null \
+    || ! command -v cupsd > /dev/null || ! command -v pdftotext > /dev/null || [ ! -e /usr/lib/cups/backend/cups-pdf ]; then
     apt-get update -qq
-    DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mono-complete xvfb xauth krb5-kdc krb5-admin-server krb5-user > /dev/null
+    DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mono-complete xvfb xauth krb5-kdc krb5-admin-server krb5-user \
+        cups printer-driver-cups-pdf poppler-utils > /dev/null
 fi
 dotnet build -c Release stubs/SqlServer -v q -nologo
 dotnet build tests/SALEMERCHANT.Tests -v q -nologo

@@ -33,6 +33,7 @@ namespace SALEMERCHANT.ReportForm
             dlac.CreateConnection();
             con = new SqlConnection(dlac.SqlCon.ConnectionString);
             InitializeComponent();
+            ((ToolStrip)crystalReportViewer1.Controls["toolStrip"]).Items["Print"].Click += new EventHandler(CaptureEvent);
         }
 
         /// <summary>
@@ -179,6 +180,9 @@ namespace SALEMERCHANT.ReportForm
         }
         private void PrintReport(string printerName)
         {
+            CrystalDecisions.CrystalReports.Engine.ReportDocument report = (CrystalDecisions.CrystalReports.Engine.ReportDocument)crystalReportViewer1.ReportSource;
+            report.PrintOptions.PrinterName = printerName;
+            report.PrintToPrinter(1, false, 0, 0);
         }
 
         #region Windows Form Designer generated code

@@ -22,7 +22,8 @@ namespace CrystalDecisions.Windows.Forms
 
         public CrystalReportViewer()
         {
-            // The toolbar is the first control and the print button its first item.
+            // The toolbar is named "toolStrip" and its print button "Print".
+            toolStrip.Name = "toolStrip";
             toolStrip.Items.Add(new ToolStripButton("Print") { Name = "Print" });
             parameters.Dock = DockStyle.Top;
             parameters.AutoSize = true;

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
 using System.Linq;
 using System.Windows.Forms;
 using CrystalDecisions.CrystalReports.Engine;
@@ -210,6 +213,42 @@ namespace SALEMERCHANT.Tests
 
             Assert.Equal(new[] { "SB2", "SB10" }, Column(report, "BillNo"));
             Assert.Equal(new[] { "ARC", "BLUE DART" }, Column(report, "BTransporterName"));
+        }
+
+        [Fact]
+        public void TaxCollectionPrintButtonPrintsTheReportToTheChosenPrinter()
+        {
+            string printed = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
+            Directory.CreateDirectory(printed);
+            string[] before = Directory.GetFiles(printed);
+            Form form;
+            Ui.Open(out form, "taxcollection", From, To, "", ReportData.Session, ReportData.Firm);
+            ToolStripItem print = ((ToolStrip)Ui.All(form).OfType<CrystalReportViewer>().Single().Controls["toolStrip"]).Items["Print"];
+            List<string> messages = Ui.Run(print.PerformClick, dialog =>
+            {
+                Ui.All(dialog).OfType<ComboBox>().First().SelectedItem = "PDF";
+                ((Button)dialog.AcceptButton).PerformClick();
+            });
+            form.Dispose();
+            string text = "";
+            for (int i = 0; i < 100 && !text.Contains("SB10"); i++)
+            {
+                Thread.Sleep(200);
+                text = string.Concat(Directory.GetFiles(printed).Except(before).Select(PdfText));
+            }
+
+            Assert.Equal(new[] { "Print button has been selected !!!" }, messages);
+            Assert.Contains("Header: Tax Collection Report from 01/12/2026 To 31/12/2026", text);
+            Assert.Contains("| SB10 |", text);
+        }
+
+        private static string PdfText(string pdf)
+        {
+            var pdfToText = new ProcessStartInfo("pdftotext", "\"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true };
+            using (Process process = Process.Start(pdfToText))
+            {
+                return process.StandardOutput.ReadToEnd();
+            }
         }
 
         [Theory]
