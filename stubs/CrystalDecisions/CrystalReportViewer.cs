@@ -1,8 +1,8 @@
 // Stand-in for Crystal Reports' viewer (a report renderer, not to be had here): a toolbar with the
 // print button, the report's parameter values, and a read-only grid of the rows it was given.
-using System.Linq;
 using System.Windows.Forms;
 using CrystalDecisions.CrystalReports.Engine;
+using CrystalDecisions.Shared;
 
 namespace CrystalDecisions.Windows.Forms
 {
@@ -30,10 +30,10 @@ namespace CrystalDecisions.Windows.Forms
             grid.Dock = DockStyle.Fill;
             grid.ReadOnly = true;
             grid.AllowUserToAddRows = false;
-            Controls.Add(toolStrip);
+            // Docked from the last added: the toolbar on top, the parameters, then the grid.
             Controls.Add(grid);
             Controls.Add(parameters);
-            grid.BringToFront();
+            Controls.Add(toolStrip);
         }
 
         public int ActiveViewIndex { get; set; }
@@ -48,7 +48,7 @@ namespace CrystalDecisions.Windows.Forms
             {
                 reportSource = value;
                 ReportDocument report = value as ReportDocument;
-                parameters.Text = report == null ? "" : string.Join("\n", report.ParameterValues.Select(p => p.Key + ": " + p.Value));
+                parameters.Text = report == null ? "" : string.Join("\n", ReportText.Parameters(report));
                 grid.DataSource = report == null ? null : report.DataSource;
             }
         }

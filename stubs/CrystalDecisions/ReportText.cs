@@ -8,9 +8,14 @@ namespace CrystalDecisions.Shared
 {
     public static class ReportText
     {
+        public static List<string> Parameters(ReportDocument report)
+        {
+            return report.ParameterValues.Select(p => p.Key + ": " + p.Value).ToList();
+        }
+
         public static List<string> Lines(ReportDocument report)
         {
-            List<string> lines = report.ParameterValues.Select(p => p.Key + ": " + p.Value).ToList();
+            List<string> lines = Parameters(report);
             if (report.DataSource != null)
             {
                 DataColumn[] columns = report.DataSource.Columns.Cast<DataColumn>().ToArray();

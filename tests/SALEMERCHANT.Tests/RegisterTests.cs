@@ -54,6 +54,10 @@ namespace SALEMERCHANT.Tests
         public void RegisterCreatesTheFirmsDatabaseThenTheLicenceServerRefuses()
         {
             Db.Drop();
+            if (Directory.Exists(Drive))
+            {
+                Directory.Delete(Drive, true);
+            }
             Form form;
             List<string> messages = Register(out form);
             form.Dispose();
