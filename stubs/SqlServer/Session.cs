@@ -184,7 +184,7 @@ public class Session
         cmd.CommandText = ToSqlite(sql);
         foreach (var (name, value) in parameters)
         {
-            cmd.Parameters.AddWithValue(name, value is DateTime d ? Tds.DateValue(d) : value ?? DBNull.Value);
+            cmd.Parameters.AddWithValue(name, value);
         }
         using SqliteDataReader reader = cmd.ExecuteReader();
         if (reader.FieldCount == 0)

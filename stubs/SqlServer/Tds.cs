@@ -9,7 +9,7 @@ namespace SqlServer;
 public static class Tds
 {
     public const byte SqlBatch = 0x01, Rpc = 0x03, Attention = 0x06, Login7 = 0x10, PreLogin = 0x12, Reply = 0x04;
-    public const ushort DoneMore = 0x01, DoneError = 0x02, DoneCount = 0x10, DoneAttention = 0x20;
+    public const ushort DoneError = 0x02, DoneCount = 0x10, DoneAttention = 0x20;
     public const ushort CmdSelect = 0xC1, CmdInsert = 0xC3;
     public const int PacketSize = 4096;
     private static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 }; // Latin1_General_CI_AS
@@ -147,12 +147,11 @@ public static class Tds
     }
 
     // The TDS type that a column of this declared SQLite type is sent as.
-    public enum Column { NVarChar, Int, BigInt, Bit, DateTime, Decimal, Float }
+    public enum Column { NVarChar, Int, Bit, DateTime, Decimal, Float }
 
     public static Column ColumnFor(string declaredType)
     {
         string t = (declaredType ?? "").ToLowerInvariant().Replace("[", "").Replace("]", "");
-        if (t.StartsWith("bigint")) return Column.BigInt;
         if (t.Contains("int")) return Column.Int;
         if (t.StartsWith("bit")) return Column.Bit;
         if (t.StartsWith("date") || t.StartsWith("smalldatetime")) return Column.DateTime;
@@ -172,7 +171,6 @@ public static class Tds
             switch (type)
             {
                 case Column.Int: w.Write(new byte[] { 0x26, 4 }); break;
-                case Column.BigInt: w.Write(new byte[] { 0x26, 8 }); break;
                 case Column.Bit: w.Write(new byte[] { 0x68, 1 }); break;
                 case Column.DateTime: w.Write(new byte[] { 0x6F, 8 }); break;
                 case Column.Decimal: w.Write(new byte[] { 0x6A, 17, 38, 2 }); break;
@@ -200,10 +198,6 @@ public static class Tds
             case Column.Int:
                 w.Write((byte)4);
                 w.Write(Convert.ToInt32(value, culture));
-                break;
-            case Column.BigInt:
-                w.Write((byte)8);
-                w.Write(Convert.ToInt64(value, culture));
                 break;
             case Column.Bit:
                 w.Write((byte)1);
@@ -246,23 +240,15 @@ public static class Tds
         byte type = r.ReadByte();
         switch (type)
         {
-            case 0x26: case 0x68: case 0x6D: case 0x6F: case 0x6E: case 0x24: // INTN BITN FLTN DATETIMN MONEYN GUID
+            case 0x26: case 0x6F: // INTN DATETIMN
             {
                 r.ReadByte();
                 byte length = r.ReadByte();
                 if (length == 0) return (name, DBNull.Value);
                 byte[] v = r.ReadBytes(length);
-                return (name, type switch
-                {
-                    0x26 => length switch { 1 => v[0], 2 => BitConverter.ToInt16(v), 4 => BitConverter.ToInt32(v), _ => (object)BitConverter.ToInt64(v) },
-                    0x68 => v[0] != 0,
-                    0x6D => length == 4 ? BitConverter.ToSingle(v) : BitConverter.ToDouble(v),
-                    0x6F => DateValue(length == 4
-                        ? Day0.AddDays(BitConverter.ToUInt16(v)).AddMinutes(BitConverter.ToUInt16(v, 2))
-                        : Day0.AddDays(BitConverter.ToInt32(v)).AddMilliseconds(BitConverter.ToUInt32(v, 4) / 0.3)),
-                    0x6E => (length == 4 ? BitConverter.ToInt32(v) : ((long)BitConverter.ToInt32(v) << 32) | BitConverter.ToUInt32(v, 4)) / 10000m,
-                    _ => new Guid(v).ToString(),
-                });
+                return (name, type == 0x6F
+                    ? DateValue(Day0.AddDays(BitConverter.ToInt32(v)).AddMilliseconds(Math.Round(BitConverter.ToUInt32(v, 4) / 0.3)))
+                    : length switch { 1 => v[0], 2 => BitConverter.ToInt16(v), 4 => BitConverter.ToInt32(v), _ => (object)BitConverter.ToInt64(v) });
             }
             case 0x6A: case 0x6C: // DECIMALN NUMERICN
             {
@@ -275,44 +261,12 @@ public static class Tds
                 byte[] m = r.ReadBytes(length - 1).Concat(new byte[16]).Take(12).ToArray();
                 return (name, new decimal(BitConverter.ToInt32(m), BitConverter.ToInt32(m, 4), BitConverter.ToInt32(m, 8), sign == 0, scale));
             }
-            case 0x28: // DATE
+            case 0xE7: // NVARCHAR
             {
-                byte length = r.ReadByte();
-                if (length == 0) return (name, DBNull.Value);
-                byte[] v = r.ReadBytes(3);
-                return (name, DateValue(DateTime.MinValue.AddDays(v[0] | v[1] << 8 | v[2] << 16)));
-            }
-            case 0xE7: case 0xEF: case 0xA7: case 0xAF: // NVARCHAR NCHAR VARCHAR CHAR
-            {
-                ushort max = r.ReadUInt16();
+                r.ReadUInt16();
                 r.ReadBytes(5);
-                byte[] v;
-                if (max == 0xFFFF)
-                {
-                    if (r.ReadUInt64() == ulong.MaxValue) return (name, DBNull.Value);
-                    var plp = new MemoryStream();
-                    for (int chunk = r.ReadInt32(); chunk > 0; chunk = r.ReadInt32())
-                    {
-                        plp.Write(r.ReadBytes(chunk));
-                    }
-                    v = plp.ToArray();
-                }
-                else
-                {
-                    ushort length = r.ReadUInt16();
-                    if (length == 0xFFFF) return (name, DBNull.Value);
-                    v = r.ReadBytes(length);
-                }
-                return (name, type is 0xE7 or 0xEF ? Encoding.Unicode.GetString(v) : Encoding.Latin1.GetString(v));
-            }
-            case 0x63: case 0x23: // NTEXT TEXT
-            {
-                r.ReadInt32();
-                r.ReadBytes(5);
-                int length = r.ReadInt32();
-                if (length == -1) return (name, DBNull.Value);
-                byte[] v = r.ReadBytes(length);
-                return (name, type == 0x63 ? Encoding.Unicode.GetString(v) : Encoding.Latin1.GetString(v));
+                ushort length = r.ReadUInt16();
+                return (name, length == 0xFFFF ? DBNull.Value : Encoding.Unicode.GetString(r.ReadBytes(length)));
             }
             default:
                 throw new NotSupportedException($"parameter {name} of TDS type 0x{type:X2}");
