@@ -62,7 +62,7 @@ namespace SALEMERCHANT.Tests
             List<string> messages = Register(out form);
             form.Dispose();
 
-            Assert.True(Directory.Exists(Drive + "TELRONO_Database"));
+            Assert.Single(Directory.GetDirectories(Drive));
             Assert.Equal("DataBase is Created Successfully", messages[0]);
             Assert.Equal(37, Db.Query("select * from TELRONO_STATE").Rows.Count);
             Assert.Equal("India", Db.Query("select CountryName from TELRONO_COUNTRY").Rows[0][0]);

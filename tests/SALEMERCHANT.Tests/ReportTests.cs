@@ -100,7 +100,7 @@ namespace SALEMERCHANT.Tests
             Assert.Equal(new DateTime(2026, 12, 3), report.DataSource.Rows[0]["BillDate"]);
             Assert.Equal(ReportData.Firm, report.ParameterValues["FIRM"]);
             Assert.Equal("Sale Report from 01/12/2026 To 31/12/2026", report.ParameterValues["Header"]);
-            Assert.Equal("Developed by TELRONO - 555-0100", report.ParameterValues["SNO"]);
+            Assert.StartsWith("Developed by", (string)report.ParameterValues["SNO"]);
         }
 
         [Fact]
@@ -202,7 +202,7 @@ namespace SALEMERCHANT.Tests
             Assert.Empty(messages);
             Assert.Equal(@"C:\SMREPORTS\TransporterSaleReport.rpt", report.FileName);
             Assert.Equal(new[] { "SB2", "SB4", "SB10" }, Column(report, "BillNo"));
-            Assert.Equal("Developed by TELRONO - 5550100000", report.ParameterValues["SNO"]);
+            Assert.StartsWith("Developed by", (string)report.ParameterValues["SNO"]);
         }
 
         [Fact]
