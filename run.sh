@@ -3,8 +3,8 @@
 # when there is no display.
 set -e
 root="$(cd "$(dirname "$0")" && pwd)"
-[ -f "$root/src/bin/Debug/net48/SALEMERCHANT.exe" ] || dotnet build "$root/src" > /dev/null
-[ -f "$root/stubs/SqlServer/bin/Release/net10.0/SqlServer.dll" ] || dotnet build -c Release "$root/stubs/SqlServer" > /dev/null
+dotnet build "$root/src" -v q -nologo > /dev/null
+dotnet build -c Release "$root/stubs/SqlServer" -v q -nologo > /dev/null
 . "$root/stubs/start.sh"
 cd "$root/src/bin/Debug/net48"
 if [ -n "$DISPLAY" ]; then exec mono SALEMERCHANT.exe "$@"; fi
