@@ -20,9 +20,14 @@ public class Session
         this.dataFolder = dataFolder;
     }
 
+    private static string DatabaseFile(string dataFolder, string database)
+    {
+        return Path.Combine(dataFolder, database + ".db");
+    }
+
     public static string ConnectionString(string dataFolder, string database, SqliteOpenMode mode = SqliteOpenMode.ReadWriteCreate)
     {
-        return new SqliteConnectionStringBuilder { DataSource = Path.Combine(dataFolder, database + ".db"), Mode = mode, Pooling = false }.ToString();
+        return new SqliteConnectionStringBuilder { DataSource = DatabaseFile(dataFolder, database), Mode = mode, Pooling = false }.ToString();
     }
 
     public void Run()
@@ -72,7 +77,7 @@ public class Session
     private void Login(BinaryWriter w, string database)
     {
         database = database.Length == 0 ? "master" : database;
-        if (!File.Exists(Path.Combine(dataFolder, database + ".db")))
+        if (!File.Exists(DatabaseFile(dataFolder, database)))
         {
             Tds.Error(w, 4060, $"Cannot open database \"{database}\" requested by the login. The login failed.");
             Tds.Done(w, 0xFD, Tds.DoneError, 0, 0);
@@ -150,7 +155,7 @@ public class Session
         if (database.Success)
         {
             string name = database.Groups[2].Value.Replace("]]", "]");
-            string file = Path.Combine(dataFolder, name + ".db");
+            string file = DatabaseFile(dataFolder, name);
             bool create = database.Groups[1].Value.Equals("CREATE", StringComparison.OrdinalIgnoreCase);
             if (create == File.Exists(file) || name.Equals("master", StringComparison.OrdinalIgnoreCase))
             {
