@@ -17,6 +17,11 @@ namespace SALEMERCHANT.ReportForm
             {
                 components.Dispose();
             }
+            if (disposing && crystalReportViewer1.ReportSource is CrystalDecisions.CrystalReports.Engine.ReportDocument report)
+            {
+                report.Close();
+                report.Dispose();
+            }
             base.Dispose(disposing);
         }
 

@@ -198,6 +198,11 @@ namespace SALEMERCHANT.ReportForm
                 {
                     components.Dispose();
                 }
+                if (crystalReportViewer1.ReportSource is CrystalDecisions.CrystalReports.Engine.ReportDocument report)
+                {
+                    report.Close();
+                    report.Dispose();
+                }
             }
             base.Dispose(disposing);
         }

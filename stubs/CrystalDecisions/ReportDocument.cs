@@ -1,6 +1,7 @@
 // Stand-in for Crystal Reports' ReportDocument (a report renderer, not to be had here). It keeps
 // the template's path (the .rpt templates are not rebuilt), the DataTable and the parameter values,
-// and prints them as plain lines.
+// and prints them as plain lines. Close unloads it; Dispose closes it.
+using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
@@ -14,9 +15,10 @@ namespace CrystalDecisions.CrystalReports.Engine
         public string PrinterName { get; set; }
     }
 
-    public class ReportDocument
+    public class ReportDocument : IDisposable
     {
         public string FileName { get; private set; }
+        public bool IsLoaded { get; private set; }
         public DataTable DataSource { get; private set; }
         public Dictionary<string, object> ParameterValues { get; } = new Dictionary<string, object>();
         public PrintOptions PrintOptions { get; } = new PrintOptions();
@@ -24,6 +26,17 @@ namespace CrystalDecisions.CrystalReports.Engine
         public void Load(string filename)
         {
             FileName = filename;
+            IsLoaded = true;
+        }
+
+        public void Close()
+        {
+            IsLoaded = false;
+        }
+
+        public void Dispose()
+        {
+            Close();
         }
 
         public void SetDataSource(DataTable dataTable)

@@ -1,7 +1,8 @@
 // Stand-in for SQL Server, which these machines lack: a small TDS 7.4 server on 127.0.0.1 that
 // answers PRELOGIN (no encryption), LOGIN7 (SQL or Windows sign-in, taken as given), SQL batches
 // and sp_executesql RPCs, and hands each statement to SQLite, one database file per database in
-// the data folder. Usage: SqlServer DATAFOLDER [PORT]
+// the data folder; BEGIN, COMMIT and ROLLBACK TRANSACTION (with SET XACT_ABORT) keep one SQLite
+// transaction. Usage: SqlServer DATAFOLDER [PORT]
 using System.Net;
 using System.Net.Sockets;
 using Microsoft.Data.Sqlite;

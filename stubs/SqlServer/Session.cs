@@ -13,6 +13,10 @@ public class Session
     private readonly TcpClient client;
     private readonly string dataFolder;
     private string database;
+    // The connection of an open BEGIN TRANSACTION, until COMMIT or ROLLBACK; with XACT_ABORT ON,
+    // an error rolls it back, as SQL Server does.
+    private SqliteConnection transaction;
+    private bool xactAbort;
 
     public Session(TcpClient client, string dataFolder)
     {
@@ -70,6 +74,10 @@ public class Session
             }
             catch (IOException)
             {
+            }
+            finally
+            {
+                transaction?.Dispose();
             }
         }
     }
@@ -136,6 +144,10 @@ public class Session
         }
         catch (Exception ex) when (ex is SqliteException or InvalidOperationException or FormatException or InvalidCastException or OverflowException)
         {
+            if (xactAbort && transaction != null)
+            {
+                EndTransaction("ROLLBACK");
+            }
             string message = Regex.Replace(ex.Message, @"^SQLite Error \d+: '(.*)'\.?$", "$1", RegexOptions.Singleline);
             Tds.Error(w, 50000, message);
             Tds.Done(w, done, Tds.DoneError, 0, 0);
@@ -174,7 +186,26 @@ public class Session
             }
             return -1;
         }
-        using SqliteConnection db = Open();
+        Match tran = Regex.Match(sql, @"^\s*(SET\s+XACT_ABORT\s+(ON|OFF)\s*)?((BEGIN|COMMIT|ROLLBACK)\s+TRAN(SACTION)?)?\s*;?\s*$", RegexOptions.IgnoreCase);
+        if (tran.Success && (tran.Groups[1].Success || tran.Groups[3].Success))
+        {
+            xactAbort = tran.Groups[2].Success ? tran.Groups[2].Value.Equals("ON", StringComparison.OrdinalIgnoreCase) : xactAbort;
+            string verb = tran.Groups[4].Value.ToUpperInvariant();
+            if (verb == "BEGIN")
+            {
+                transaction = Open();
+                using SqliteCommand begin = transaction.CreateCommand();
+                begin.CommandText = "BEGIN";
+                begin.ExecuteNonQuery();
+            }
+            else if (verb.Length > 0)
+            {
+                EndTransaction(verb);
+            }
+            return -1;
+        }
+        using SqliteConnection owned = transaction == null ? Open() : null;
+        SqliteConnection db = owned ?? transaction;
         using SqliteCommand cmd = db.CreateCommand();
         Match procedure = Regex.Match(sql, @"^\s*CREATE\s+PROC(EDURE)?\s+(\[dbo\]\.)?\[?(\w+)\]?", RegexOptions.IgnoreCase);
         if (procedure.Success)
@@ -211,6 +242,19 @@ public class Session
         }
         command = Tds.CmdSelect;
         return count;
+    }
+
+    private void EndTransaction(string verb)
+    {
+        if (transaction == null)
+        {
+            throw new InvalidOperationException($"The {verb} TRANSACTION request has no corresponding BEGIN TRANSACTION.");
+        }
+        using SqliteConnection db = transaction;
+        transaction = null;
+        using SqliteCommand end = db.CreateCommand();
+        end.CommandText = verb;
+        end.ExecuteNonQuery();
     }
 
     // The T-SQL that the program's statements use and SQLite lacks.

@@ -15,10 +15,11 @@ namespace SALEMERCHANT.Tests
         private static readonly string Drive = Path.Combine(Path.GetTempPath(), "salemerchant-drive") + "/";
 
         /// <summary>REGISTER from the start: Load creates the database; then the fields are filled
-        /// and REGISTER pressed. Returns every message shown.</summary>
-        public static List<string> Register(out Form form, Dictionary<string, string> fields = null)
+        /// and REGISTER pressed (after beforeRegister, where given). Returns every message shown.</summary>
+        public static List<string> Register(out Form form, Dictionary<string, string> fields = null, System.Action beforeRegister = null)
         {
             List<string> messages = Ui.Open(out form, "register", Drive, "True");
+            beforeRegister?.Invoke();
             var values = new Dictionary<string, string>
             {
                 { "txtFIRMNAME", FirmName }, { "txtADDRESS1", "12 MALL ROAD" }, { "txtGSTINNO", "09AAACA1234A1Z5" },
@@ -73,6 +74,23 @@ namespace SALEMERCHANT.Tests
             Assert.Equal(2, messages.Count);
             Assert.DoesNotContain("FIRM REGISTERED SUCCESSFULLY", messages);
             Assert.Empty(Db.Query("select * from TELRONO_REGISTRATION").Rows);
+        }
+
+        [Fact]
+        public void AFailureMidwayLeavesNoTablesSoThatARetryBuildsTheDatabase()
+        {
+            Db.Drop();
+            Form form;
+            List<string> messages = Register(out form, beforeRegister: () => Db.Query("create table TELRONO_SESSION(Session nvarchar(20))"));
+            bool halfBuilt = Created("TELRONO_REGISTRATION");
+            Db.Query("drop table TELRONO_SESSION");
+            messages.AddRange(Ui.Run(((Button)form.Controls["btnREGISTER"]).PerformClick));
+            form.Dispose();
+
+            Assert.Contains("TELRONO_SESSION] already exists", messages[1]);
+            Assert.False(halfBuilt);
+            Assert.Equal(3, messages.Count);
+            Assert.Equal(1, Db.Query("select * from TELRONO_SESSION where Session=@p0", Session).Rows.Count);
         }
 
         [Fact]

@@ -95,6 +95,7 @@ namespace SALEMERCHANT.Tests
 
             Assert.Empty(messages);
             Assert.Equal(@"C:\SMREPORTS\SaleReport.rpt", report.FileName);
+            Assert.False(report.IsLoaded); // closing the window closed it
             Assert.Equal(new[] { "SB2", "SB3", "SB10" }, Column(report, "BillNo"));
             Assert.Equal(new[] { "SHYAM", "RAM LAL", "RAM LAL" }, Column(report, "CustomerName"));
             Assert.Equal(new DateTime(2026, 12, 3), report.DataSource.Rows[0]["BillDate"]);
@@ -121,6 +122,7 @@ namespace SALEMERCHANT.Tests
 
             Assert.Empty(messages);
             Assert.Equal(@"C:\SMREPORTS\TaxCollectionReport.rpt", report.FileName);
+            Assert.False(report.IsLoaded); // closing the window closed it
             Assert.Equal(new[] { "SB2", "SB3", "SB4", "SB10" }, Column(report, "BillNo"));
             Assert.Equal("GST18", report.DataSource.Rows[0]["TaxCode"]);
             Assert.Equal("Tax Collection Report from 01/12/2026 To 31/12/2026", report.ParameterValues["Header"]);
@@ -144,6 +146,7 @@ namespace SALEMERCHANT.Tests
 
             Assert.Empty(messages);
             Assert.Equal(@"C:\SMREPORTS\PSReport.rpt", report.FileName);
+            Assert.False(report.IsLoaded); // closing the window closed it
             Assert.Equal(new[] { "Bolt", "Nut", "Washer" }, Column(report, "Particular").OrderBy(p => p));
             Assert.Equal(10m, report.DataSource.Rows[0]["Quantity"]);
             Assert.Equal("Product/Service Report from 01/12/2026 To 31/12/2026", report.ParameterValues["Header"]);
@@ -166,6 +169,7 @@ namespace SALEMERCHANT.Tests
 
             Assert.Empty(messages);
             Assert.Equal(@"C:\SMREPORTS\PartyWiseSaleReport.rpt", report.FileName);
+            Assert.False(report.IsLoaded); // closing the window closed it
             Assert.Equal(new[] { "SB2", "SB4", "SB10" }, Column(report, "BillNo1"));
             Assert.Equal(new[] { "C003", "C002", "C001" }, Column(report, "Code"));
             Assert.Equal("Party Wise Sale Report from 01/12/2026 To 31/12/2026", report.ParameterValues["Header"]);
@@ -188,6 +192,7 @@ namespace SALEMERCHANT.Tests
 
             Assert.Empty(messages);
             Assert.Equal(@"C:\SMREPORTS\ReceiptReport.rpt", report.FileName);
+            Assert.False(report.IsLoaded); // closing the window closed it
             Assert.Equal(new[] { "R1" }, Column(report, "VoucherNo"));
             Assert.Equal("RAM LAL", report.DataSource.Rows[0]["CustomerName"]);
             Assert.Equal("RECEIPT FROM 01/12/2026 TO 31/12/2026", report.ParameterValues["HEADER"]);
@@ -201,6 +206,7 @@ namespace SALEMERCHANT.Tests
 
             Assert.Empty(messages);
             Assert.Equal(@"C:\SMREPORTS\TransporterSaleReport.rpt", report.FileName);
+            Assert.False(report.IsLoaded); // closing the window closed it
             Assert.Equal(new[] { "SB2", "SB4", "SB10" }, Column(report, "BillNo"));
             Assert.StartsWith("Developed by", (string)report.ParameterValues["SNO"]);
         }
