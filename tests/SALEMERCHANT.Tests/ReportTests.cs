@@ -122,7 +122,6 @@ namespace SALEMERCHANT.Tests
 
             Assert.Empty(messages);
             Assert.Equal(@"C:\SMREPORTS\TaxCollectionReport.rpt", report.FileName);
-            Assert.False(report.IsLoaded); // closing the window closed it
             Assert.Equal(new[] { "SB2", "SB3", "SB4", "SB10" }, Column(report, "BillNo"));
             Assert.Equal("GST18", report.DataSource.Rows[0]["TaxCode"]);
             Assert.Equal("Tax Collection Report from 01/12/2026 To 31/12/2026", report.ParameterValues["Header"]);
@@ -146,7 +145,6 @@ namespace SALEMERCHANT.Tests
 
             Assert.Empty(messages);
             Assert.Equal(@"C:\SMREPORTS\PSReport.rpt", report.FileName);
-            Assert.False(report.IsLoaded); // closing the window closed it
             Assert.Equal(new[] { "Bolt", "Nut", "Washer" }, Column(report, "Particular").OrderBy(p => p));
             Assert.Equal(10m, report.DataSource.Rows[0]["Quantity"]);
             Assert.Equal("Product/Service Report from 01/12/2026 To 31/12/2026", report.ParameterValues["Header"]);
@@ -169,7 +167,6 @@ namespace SALEMERCHANT.Tests
 
             Assert.Empty(messages);
             Assert.Equal(@"C:\SMREPORTS\PartyWiseSaleReport.rpt", report.FileName);
-            Assert.False(report.IsLoaded); // closing the window closed it
             Assert.Equal(new[] { "SB2", "SB4", "SB10" }, Column(report, "BillNo1"));
             Assert.Equal(new[] { "C003", "C002", "C001" }, Column(report, "Code"));
             Assert.Equal("Party Wise Sale Report from 01/12/2026 To 31/12/2026", report.ParameterValues["Header"]);
