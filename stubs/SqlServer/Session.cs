@@ -189,7 +189,10 @@ public class Session
         Match tran = Regex.Match(sql, @"^\s*(SET\s+XACT_ABORT\s+(ON|OFF)\s*)?((BEGIN|COMMIT|ROLLBACK)\s+TRAN(SACTION)?)?\s*;?\s*$", RegexOptions.IgnoreCase);
         if (tran.Success && (tran.Groups[1].Success || tran.Groups[3].Success))
         {
-            xactAbort = tran.Groups[2].Success ? tran.Groups[2].Value.Equals("ON", StringComparison.OrdinalIgnoreCase) : xactAbort;
+            if (tran.Groups[2].Success)
+            {
+                xactAbort = tran.Groups[2].Value.Equals("ON", StringComparison.OrdinalIgnoreCase);
+            }
             string verb = tran.Groups[4].Value.ToUpperInvariant();
             if (verb == "BEGIN")
             {
