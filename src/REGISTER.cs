@@ -32,7 +32,7 @@ namespace SALEMERCHANT
         String getencrypt;
 
         String mpid, hdid, pid;
-        string padd, pcname, server, ipaddress, connectionstring, db, datasource, mdf, ldf, uid, pwd, drive, strHostName;
+        string padd, pcname, server, ipaddress, connectionstring, db, datasource, mdf, ldf, uid, pwd, drive, ipv6address;
         String encryptenroll, encryptpwd, adminpwd, pip, dnsaddress, enroll, mscheck, unienroll, mname;
 
         SqlConnection con = new SqlConnection();
@@ -206,29 +206,29 @@ namespace SALEMERCHANT
                     System.Net.IPAddress[] addresses = System.Net.Dns.GetHostEntry(System.Net.Dns.GetHostName()).AddressList;
                     if (addresses[0].AddressFamily == AddressFamily.InterNetworkV6)
                     {
-                        strHostName = addresses[0].ToString();
+                        ipv6address = addresses[0].ToString();
                     }
                     else
                     {
-                        strHostName = "";
+                        ipv6address = "";
                     }
-                    string strname = "";
+                    string ipv4address = "";
 
                     foreach (IPAddress ips in Dns.GetHostEntry(Dns.GetHostName()).AddressList)
                     {
                         if (ips.AddressFamily == AddressFamily.InterNetwork)
                         {
-                            strname = ips.ToString();
+                            ipv4address = ips.ToString();
                             break;
                         }
                     }
-                    if (strname == "")
+                    if (ipv4address == "")
                     {
                         pip = "";
                     }
                     else
                     {
-                        pip = strname;
+                        pip = ipv4address;
                     }
 
                     DateTime thisDay = DateTime.Now;
@@ -341,7 +341,7 @@ namespace SALEMERCHANT
                     SqlCommand sicompany = new SqlCommand("insert into Server_Info(PC_Name,IP_Address,IPV6_Address,PIP_Address,DNS_Address,MS,GETENCRYPT,Location)values(@PC_Name,@IP_Address,@IPV6_Address,@PIP_Address,@DNS_Address,@MS,@GETENCRYPT,@Location)", con);
                     sicompany.Parameters.AddWithValue("@PC_Name", pcname);
                     sicompany.Parameters.AddWithValue("@IP_Address", ipaddress);
-                    sicompany.Parameters.AddWithValue("@IPV6_Address", strHostName);
+                    sicompany.Parameters.AddWithValue("@IPV6_Address", ipv6address);
                     sicompany.Parameters.AddWithValue("@PIP_Address", pip);
                     sicompany.Parameters.AddWithValue("@DNS_Address", dnsaddress);
                     sicompany.Parameters.AddWithValue("@MS", mscheck ?? "");
