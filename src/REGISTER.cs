@@ -338,15 +338,15 @@ namespace SALEMERCHANT
                     string sprecceipt = "CREATE PROCEDURE [dbo].[SP_RECEIPT_MASTER] @Action nvarchar(20), @VoucherNo nvarchar(20) = NULL,@Code nvarchar(20) = NULL,@PRTDate date = NULL,@PRTHead nvarchar(65) = NULL,@SettMode nvarchar(65) = NULL,@ChequeNo nvarchar(20) = NULL,@BankName nvarchar(65) = NULL,@Debit numeric(18,2) = NULL,@Credit numeric(18,2) = NULL,@ReceivedBy nvarchar(75) = NULL,@Remark nvarchar(120) = NULL,@Session nvarchar(20) = NULL,@Firm nvarchar(120) = NULL,@result nvarchar(50) OUTPUT as if @Action='1' begin if Exists (select Code from TELRONO_TRANSACTIONBOOK where VoucherNo=@VoucherNo and PRTStatus='C' and Type='Receipt' and Session=@Session and Firm=@Firm) begin update TELRONO_TRANSACTIONBOOK set PRTDate=@PRTDate,Code=@Code,PRTHead=@PRTHead,Debit=@Debit,Credit=@Credit,SettMode=@SettMode,ChequeNo=@ChequeNo,BankName=@BankName,ReceivedBy=@ReceivedBy,Remark=@Remark where VoucherNo=@VoucherNo and PRTStatus='C' and Type='Receipt' and Session=@Session and Firm=@Firm begin set @result = 'VOUCHER RECORD UPDATED SUCCESSFULLY' end end else begin insert into TELRONO_TRANSACTIONBOOK(VoucherNo,Code,PRTDate,PRTStatus,PRTHead,Debit,Credit,SettMode,ChequeNo,BankName,ReceivedBy,Remark,Type,Session,Firm)values(@VoucherNo,@Code,@PRTDate,'C',@PRTHead,@Debit,@Credit,@SettMode,@ChequeNo,@BankName,@ReceivedBy,@Remark,'Receipt',@Session,@Firm) begin set @result = 'VOUCHER RECORD SAVED SUCCESSFULLY' end end end if @Action='2' begin if Exists (select Code from TELRONO_TRANSACTIONBOOK where VoucherNo=@VoucherNo and PRTStatus='C' and Type='Receipt' and Session=@Session and Firm=@Firm) begin update TELRONO_TRANSACTIONBOOK set PRTStatus='D' where VoucherNo=@VoucherNo and PRTStatus='C' and Type='Receipt' and Session=@Session and Firm=@Firm begin set @result = 'VOUCHER RECORD DELETED SUCCESSFULLY' end end else begin set @result='VOUCHER DOES NOT EXIST' end end";
                     SqlCommand createreacipt = new SqlCommand(sprecceipt, con);
 
-                    SqlCommand sicompany = new SqlCommand("insert into Server_Info(PC_Name,IP_Address,IPV6_Address,PIP_Address,DNS_Address,MS,GETENCRYPT,Location)values(@PC_Name,@IP_Address,@IPV6_Address,@PIP_Address,@DNS_Address,@MS,@GETENCRYPT,@Location)", con);
-                    sicompany.Parameters.AddWithValue("@PC_Name", pcname);
-                    sicompany.Parameters.AddWithValue("@IP_Address", ipaddress);
-                    sicompany.Parameters.AddWithValue("@IPV6_Address", ipv6address);
-                    sicompany.Parameters.AddWithValue("@PIP_Address", pip);
-                    sicompany.Parameters.AddWithValue("@DNS_Address", dnsaddress);
-                    sicompany.Parameters.AddWithValue("@MS", mscheck ?? "");
-                    sicompany.Parameters.AddWithValue("@GETENCRYPT", getencrypt);
-                    sicompany.Parameters.AddWithValue("@Location", txtLOCATION.Text.Trim());
+                    SqlCommand siserverinfo = new SqlCommand("insert into Server_Info(PC_Name,IP_Address,IPV6_Address,PIP_Address,DNS_Address,MS,GETENCRYPT,Location)values(@PC_Name,@IP_Address,@IPV6_Address,@PIP_Address,@DNS_Address,@MS,@GETENCRYPT,@Location)", con);
+                    siserverinfo.Parameters.AddWithValue("@PC_Name", pcname);
+                    siserverinfo.Parameters.AddWithValue("@IP_Address", ipaddress);
+                    siserverinfo.Parameters.AddWithValue("@IPV6_Address", ipv6address);
+                    siserverinfo.Parameters.AddWithValue("@PIP_Address", pip);
+                    siserverinfo.Parameters.AddWithValue("@DNS_Address", dnsaddress);
+                    siserverinfo.Parameters.AddWithValue("@MS", mscheck ?? "");
+                    siserverinfo.Parameters.AddWithValue("@GETENCRYPT", getencrypt);
+                    siserverinfo.Parameters.AddWithValue("@Location", txtLOCATION.Text.Trim());
                     SqlCommand sicountry = new SqlCommand("INSERT into [TELRONO_COUNTRY] ([CountryName]) VALUES ( N'India')", con);
                     SqlCommand sistate1 = new SqlCommand("INSERT into [TELRONO_STATE]( [StateName], [StateCode]) VALUES( N'Jammu and Kashmir', N'01')", con);
                     SqlCommand sistate2 = new SqlCommand("INSERT into [TELRONO_STATE]( [StateName], [StateCode]) VALUES( N'Himachal Pradesh', N'02')", con);
@@ -453,7 +453,7 @@ namespace SALEMERCHANT
                     createopnbal.ExecuteNonQuery();
                     createreacipt.ExecuteNonQuery();
                     createpayment.ExecuteNonQuery();
-                    sicompany.ExecuteNonQuery();
+                    siserverinfo.ExecuteNonQuery();
                     sicountry.ExecuteNonQuery();
                     sistate1.ExecuteNonQuery();
                     sistate2.ExecuteNonQuery();
