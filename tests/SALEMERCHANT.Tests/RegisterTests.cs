@@ -9,10 +9,13 @@ using Xunit;
 
 namespace SALEMERCHANT.Tests
 {
-    public class RegisterTests
+    public class RegisterTests : System.IDisposable
     {
         public const string FirmName = "ACME TRADERS", Session = "2026-2027";
         private static readonly string Drive = Path.Combine(Path.GetTempPath(), "salemerchant-drive") + "/";
+
+        /// <summary>After each test: the database that it made goes, so that the start finds none.</summary>
+        public void Dispose() => Db.Drop();
 
         /// <summary>REGISTER from the start: Load creates the database; then the fields are filled
         /// and REGISTER pressed (after beforeRegister, where given). Returns every message shown.</summary>

@@ -16,7 +16,7 @@ namespace SALEMERCHANT.Tests
     /// The firm registered through REGISTER, then bills, customers and receipts put in through the
     /// SQL Server stand-in: some of another session, firm, status or month, which must be left out.
     /// </summary>
-    public class ReportData
+    public class ReportData : IDisposable
     {
         public const string Firm = RegisterTests.FirmName, Session = RegisterTests.Session;
 
@@ -66,6 +66,8 @@ namespace SALEMERCHANT.Tests
             Db.Query("insert into TELRONO_TRANSACTIONBOOK(VoucherNo,Code,PRTDate,PRTStatus,PRTHead,Credit,Type,Session,Firm) values(@p0,@p1,@p2,@p3,@p4,@p5,@p6,@p7,@p8)",
                 voucher, code, DateTime.ParseExact(date, "yyyy-MM-dd", null), status, "Cash", 500m, type, session, Firm);
         }
+
+        public void Dispose() => Db.Drop();
     }
 
     public class ReportTests : IClassFixture<ReportData>
